@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.Purchasing;
 using UnityEngine.Analytics;
 using admob; 
 using UnityEngine.Advertisements;

@@ -24,7 +24,8 @@ public enum SoundGame
     endingstory,
     boostbutton,
     newcollision,
-    coincollection
+    coincollection,
+    main1
 }
 /// <summary>
 /// Central effects player that other scripts reach through Singlton.
@@ -117,6 +118,9 @@ public class SoundMenager : MonoBehaviour
                 break;
             case SoundGame.coincollection:
                 coincollection.Play();
+                break;
+            case SoundGame.main1:
+                main1.Play();
                 break;
         }
     }

@@ -8,6 +8,7 @@ using DG.Tweening;
 public class dailyRewardEndless : MonoBehaviour
 {
     public GameObject dailyRewardPanel, dailyrewardbtn;
+    public GameObject freespin, specialofferpanel;
     public int currentDiamond, day;
     public Text dailyRewardCurrentDiamond, specialoffertxt;
     public static dailyRewardEndless singleton;
@@ -89,12 +90,15 @@ public class dailyRewardEndless : MonoBehaviour
 			if (PlayerPrefs.GetInt("Totalcoins") >= 50)
 			{
 				day11 = false;
-				if (!day11)
+				if (!day11 && SelectionScript.instance != null)
 				{
 					SelectionScript.instance.LoadGamePlay();
 				}
 			}
 		}
+		totalcoin = PlayerPrefs.GetInt("Totalcoins") + reward;
+		PlayerPrefs.SetInt("Totalcoins", totalcoin);
+		dailyRewardCurrentDiamond.text = totalcoin.ToString();
 		StartCoroutine(coincount());
 		// The button is disabled right away, so a repeated tap can't claim again.
 		dailyrewardbtn.GetComponent<Button>().interactable = false;
@@ -122,5 +126,14 @@ public class dailyRewardEndless : MonoBehaviour
 		StopCoroutine(coincount());
 
 
+	}
+
+	public void SPECIALOFFERBACK()
+	{
+		if (othersound.slidval > 0)
+			SoundMenager.Singlton.PlaySound(SoundGame.Button);
+		MainMenuScript.instance.assigningOrder(0, 0);
+		specialofferpanel.SetActive(false);
+		MainMenuScript.instance.changeTopImage(0);
 	}
 }
