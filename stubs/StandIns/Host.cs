@@ -341,7 +341,15 @@ namespace StandIns
 
         // ---- messages ----
 
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
         public static MethodInfo FindMethod(Type type, string methodName)
+        {
+            if (methods.TryGetValue((type, methodName), out MethodInfo cached)) return cached;
+            return methods[(type, methodName)] = SearchMethod(type, methodName);
+        }
+
+        static MethodInfo SearchMethod(Type type, string methodName)
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
@@ -361,7 +369,7 @@ namespace StandIns
         }
 
         /// <summary>Calls a script's method; an exception is logged and the frame goes on, as in the player.</summary>
-        internal static object Call(MonoBehaviour mb, MethodInfo method, object[] args)
+        public static object Call(MonoBehaviour mb, MethodInfo method, object[] args)
         {
             try
             {
