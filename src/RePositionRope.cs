@@ -391,13 +391,13 @@ public class RePositionRope : MonoBehaviour
         if (SpikeCount == 1 || SpikeCount == 3)
         {
             // Both spikes are placed at leftPoint, and the rotation tells them apart.
+            allSpike[0].rotation = LSpikePos.rotation;
             MoveSpikeLeftRight(allSpike[0], leftPoint.position + new Vector3(0, 0, 0));
-            allSpike[1].rotation = LSpikePos.rotation;
         }
         if (SpikeCount == 2 || SpikeCount == 3)
         {
-            MoveSpikeLeftRight(allSpike[1], leftPoint.position + new Vector3(0,0, 0));
             allSpike[1].rotation = RSpikePos.rotation;
+            MoveSpikeLeftRight(allSpike[1], leftPoint.position + new Vector3(0,0, 0));
         }
     }
     void MoveSpikeLeftRight(Transform SpikeToMove, Vector3 Temppos)

@@ -81,6 +81,7 @@ public class dailyRewardEndless : MonoBehaviour
 		dailyrewardnotimg[PlayerPrefs.GetInt("Day")].SetActive(false);
 		dailyRewardCurrentDiamond.text = currentDiamond.ToString();
         dailyRewardPanel.SetActive(true);
+		MainMenuScript.instance.assigningOrder(4, 0);
     }
 
     public void getDailyReward(int reward)
@@ -123,6 +124,7 @@ public class dailyRewardEndless : MonoBehaviour
 		if (othersound.slidval > 0)
 			SoundMenager.Singlton.StopSound(SoundGame.chest);
 		dailyRewardPanel.SetActive(false);
+		MainMenuScript.instance.assigningOrder(0, 0);
 		StopCoroutine(coincount());
 
 
