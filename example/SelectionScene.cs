@@ -26,7 +26,13 @@ public static class SelectionScene
         selection.BirdSelPanel = levels.BirdSelPanel = birdPanel;
         selection.ringselectionpanel = selection.RingSelPanel = levels.RingSelPanel = hoopPanel;
         selection.loadingpanel = levels.loadingpanel = loading;
-        Fill(selection, null, Names("ContinueBtn", "ContinueBtn1", "birdHpartical", "birdfeather", "rewardpanel"));
+        selection.birdselectionpanel = birdPanel;
+        selection.ContinueBtn = selection.bselect = Blank("ContinueBtn");
+        selection.ContinueBtn1 = selection.rselect = Blank("ContinueBtn1");
+        Fill(selection, null, Names("BuyBtn", "BuyBtn1", "LockImg", "LockImg1", "birdHpartical", "birdfeather", "rewardpanel"));
+        levels.selectbtn = selection.ContinueBtn;
+        levels.buyImage = selection.BuyBtn;
+        levels.cageimage = selection.LockImg;
 
         Fill(levels,
             new Dictionary<string, int> { { "locks", 10 }, { "Levels", 10 }, { "birdsandkids", 3 }, { "topborder", 3 }, { "TopTextSprite", 5 } },

@@ -90,8 +90,8 @@ public class SelectionScript : MonoBehaviour
         // Only the first flyer is shown. Every other panel was hidden by the loop above.
         birdspanel[birdIndex].SetActive(true);
 
-        // The coin count is cached here. Buy methods spend from this cache, and the lock checks
-        // refresh it from PlayerPrefs.
+        // The coin count is cached here. Buy methods and the lock checks refresh it from
+        // PlayerPrefs.
         coins = PlayerPrefs.GetInt("Totalcoins");
         cointext.text = coins.ToString();
 
@@ -230,6 +230,7 @@ public class SelectionScript : MonoBehaviour
     /// </summary>
     public void Buybirds()
     {
+        coins = PlayerPrefs.GetInt("Totalcoins");
         
         if (othersound.slidval > 0)
             SoundMenager.Singlton.PlaySound (SoundGame.Button);
@@ -630,6 +631,7 @@ public class SelectionScript : MonoBehaviour
     //--------------------------
     public void Buyrings()
     {
+        coins = PlayerPrefs.GetInt("Totalcoins");
         if (othersound.slidval > 0)
             SoundMenager.Singlton.PlaySound(SoundGame.Button);
         if (ringIndex == 1)

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using StandIns;
 using UnityEngine;
 using Xunit;
@@ -25,15 +27,26 @@ public abstract class GameTest : IDisposable
         Assert.Empty(Host.Errors);
     }
 
-    static void ResetStatics()
+    static readonly List<(FieldInfo field, object value)> firstValues = FirstValues();
+
+    /// <summary>Every static field of the scripts as their type initializers leave it.</summary>
+    static List<(FieldInfo, object)> FirstValues()
     {
+        List<(FieldInfo, object)> values = new List<(FieldInfo, object)>();
         foreach (Type type in typeof(GameManager).Assembly.GetTypes())
         {
             if (type.IsEnum || type.Name.Contains("<")) continue;
+            RuntimeHelpers.RunClassConstructor(type.TypeHandle);
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!field.IsLiteral) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
+                if (!field.IsLiteral && !field.IsInitOnly) values.Add((field, field.GetValue(null)));
         }
+        return values;
+    }
+
+    static void ResetStatics()
+    {
+        foreach ((FieldInfo field, object value) in firstValues)
+            field.SetValue(null, value);
     }
 
     /// <summary>Loads a scene through its builder and runs its first frame.</summary>
