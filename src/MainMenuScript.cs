@@ -303,6 +303,7 @@ public class MainMenuScript : MonoBehaviour
         }
         assigningOrder(0, 3);
         COINPANEL.SetActive(true);
+        returnbool = false;
         cointext.text = PlayerPrefs.GetInt("Totalcoins").ToString();
         changeTopImage(8);
     }
@@ -818,8 +819,6 @@ public class MainMenuScript : MonoBehaviour
             }
 
 
-            // isProcessing is reset only on success; if an exception is thrown the warning shows
-            // but further shares stay blocked.
             isProcessing = false;
 
         }
@@ -829,6 +828,7 @@ public class MainMenuScript : MonoBehaviour
             warningTxt.gameObject.SetActive(true);
             warningTxt.text = "Your device does not support this feature";
             Invoke("closeWarningTxt", 1.5f);
+            isProcessing = false;
         }
 
     }

@@ -47,7 +47,7 @@ public class specialofferTimerText : MonoBehaviour
 
     /// <summary>
     /// Ticks once a second by starting a new copy of itself. With minutes 1 and seconds 0, one tick
-    /// gives minutes 0 and seconds 60. No new copy starts once both are zero.
+    /// gives minutes 0 and seconds 59. No new copy starts once both are zero.
     /// </summary>
     IEnumerator timestart()
     {
@@ -56,9 +56,9 @@ public class specialofferTimerText : MonoBehaviour
         {
             seconds--;
         }
-        if (seconds <= 0 && minutes >= 1)
+        else if (seconds <= 0 && minutes >= 1)
         {
-            seconds = 60f;
+            seconds = 59f;
             minutes = minutes - 1f;
         }
         if (minutes == 0f && seconds == 0f)
