@@ -110,9 +110,17 @@ namespace UnityEngine
         public static void Blit(Texture source, RenderTexture dest)
         {
             if (dest == null) return;
+            if (dest.width == source.width && dest.height == source.height)
+            {
+                Array.Copy(source.pixels, dest.pixels, dest.pixels.Length);
+                return;
+            }
             for (int y = 0; y < dest.height; y++)
+            {
+                int row = y * source.height / dest.height * source.width;
                 for (int x = 0; x < dest.width; x++)
-                    dest.pixels[y * dest.width + x] = source.pixels[(y * source.height / dest.height) * source.width + x * source.width / dest.width];
+                    dest.pixels[y * dest.width + x] = source.pixels[row + x * source.width / dest.width];
+            }
         }
     }
 
