@@ -240,6 +240,7 @@ public class ropetouch : MonoBehaviour
         snowParticles.SetActive(false);
         shouldRopeMove = false;
         boosteffectbool = false;
+        nofailwhenboost = false;
         StopCoroutine(countingGO());
         // Endless mode uses the first background. The level checks below still run, so a saved
         // levelno from 1 to 10 replaces it.
@@ -1621,13 +1622,13 @@ public class ropetouch : MonoBehaviour
 
     }
     /// <summary>
-    /// Ends a boost after 5 s. scoreIncTimer is divided by 4 at the start and multiplied by 3 here,
-    /// so a boost takes it from 1.0 to 0.25 and then to 0.75.
+    /// Ends a boost after 5 s. scoreIncTimer is divided by 4 at the start and multiplied by 4 here,
+    /// so a boost takes it from 0.5 to 0.125 and back to 0.5.
     /// </summary>
     public IEnumerator sppedNormal()
     {
         yield return new WaitForSeconds(5);
-        RingMover.scoreIncTimer = RingMover.scoreIncTimer * 3.0f;
+        RingMover.scoreIncTimer = RingMover.scoreIncTimer * 4.0f;
 
         birdanim["Flying"].speed = 1f;
         birdanim1["Flying"].speed = 1f;
