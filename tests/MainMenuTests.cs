@@ -478,6 +478,18 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
+    public void DayOneRewardOnTheMainMenuIsOnlyCredited()
+    {
+        Wait(0.2f);
+        Assert.Equal(1, PlayerPrefs.GetInt("Day"));
+        Tap("Rewards.getDailyReward", "50");
+        Wait(0.3f);
+        Assert.Equal(100, Coins);
+        Assert.False(Find<Rewards>().dailyRewardPanel.activeSelf);
+        Assert.Equal("MainMenu", Host.ActiveScene);
+    }
+
+    [Fact]
     public void DayOneRewardOnTheSelectionScreenStartsTheEndlessGame()
     {
         Wait(0.2f);
