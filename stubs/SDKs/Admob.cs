@@ -9,7 +9,6 @@ namespace admob
 
     public static class AdmobEvent
     {
-        public const string onAdLoaded = "onAdLoaded";
         public const string onAdFailedToLoad = "onAdFailedToLoad";
         public const string onAdClosed = "onAdClosed";
     }

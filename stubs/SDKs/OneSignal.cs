@@ -11,21 +11,17 @@ public class OneSignal
 
     public enum OSInFocusDisplayOption
     {
-        None,
-        InAppAlert,
         Notification
     }
 
-    public static OSInFocusDisplayOption inFocusDisplayType = OSInFocusDisplayOption.InAppAlert;
+    public static OSInFocusDisplayOption inFocusDisplayType;
 
     public class UnityBuilder
     {
         internal string appId;
-        internal NotificationOpened opened;
 
         public UnityBuilder HandleNotificationOpened(NotificationOpened handler)
         {
-            opened = handler;
             return this;
         }
 

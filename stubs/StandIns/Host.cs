@@ -160,7 +160,6 @@ namespace StandIns
                 (string scene, AsyncOperation op) = pendingLoads.Dequeue();
                 LoadScene(scene);
                 op.isDone = true;
-                op.progress = 1f;
             }
             Input.keysDown.Clear();
             Input.keysDown.UnionWith(keysNextFrame);
@@ -440,12 +439,6 @@ namespace StandIns
         {
             foreach (Coroutine co in routines)
                 if (co.owner == owner && co.root == routine) co.done = true;
-        }
-
-        internal static void StopCoroutine(Coroutine routine)
-        {
-            if (routine == null) return;
-            routine.done = true;
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)

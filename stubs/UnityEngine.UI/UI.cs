@@ -48,7 +48,6 @@ namespace UnityEngine.UI
         }
 
         float current;
-        public float minValue = 0f;
         public float maxValue = 1f;
         public SliderEvent onValueChanged = new SliderEvent();
 
@@ -58,7 +57,7 @@ namespace UnityEngine.UI
             get { return current; }
             set
             {
-                float next = Mathf.Clamp(value, minValue, maxValue);
+                float next = Mathf.Clamp(value, 0f, maxValue);
                 if (next == current) return;
                 current = next;
                 onValueChanged.Invoke(current);

@@ -12,8 +12,7 @@ namespace UnityEngine
     public enum DepthTextureMode
     {
         None = 0,
-        Depth = 1,
-        DepthNormals = 2
+        Depth = 1
     }
 
     public class Camera : Behaviour
@@ -53,8 +52,7 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4
+        RGB24 = 3
     }
 
     public sealed class Texture2D : Texture
@@ -304,12 +302,10 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool isTrigger = true;
     }
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger = true;
     }
 
     public sealed class CanvasGroup : Behaviour

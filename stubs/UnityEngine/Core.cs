@@ -14,12 +14,10 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
         internal static void Advance(float frame)
         {
-            unscaledDeltaTime = frame;
             unscaledTime += frame;
             deltaTime = frame * timeScale;
             time += deltaTime;
@@ -27,14 +25,13 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            time = deltaTime = unscaledTime = 0f;
             timeScale = 1f;
         }
     }
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
@@ -99,7 +96,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 

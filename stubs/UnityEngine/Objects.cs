@@ -233,11 +233,6 @@ namespace UnityEngine
             return Host.StartCoroutine(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
         /// <summary>
         /// Finds the method by name; a void method is simply called.
         /// </summary>
@@ -259,15 +254,6 @@ namespace UnityEngine
             Host.StopCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            Host.StopCoroutine(routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Host.StopAllCoroutines(this);
-        }
 
         public void Invoke(string methodName, float time)
         {
@@ -286,7 +272,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public Transform root
@@ -345,12 +330,6 @@ namespace UnityEngine
         {
             get { return localPos; }
             set { localPos = value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return localRot; }
-            set { localRot = value; }
         }
 
         public Vector3 localScale
