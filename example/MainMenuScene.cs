@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AdvancedParticleKit;
 using UnityEngine;
 using UnityEngine.UI;
 using static SceneKit;
