@@ -20,6 +20,7 @@ public static class MainMenuScene
         menu.freespin = rewards.freespin = freeSpin;
         menu.dailyRewardP = rewards.dailyRewardPanel = rewardPanel;
         menu.wheelScriptObj = spin;
+        menu.valueX = menu.valueY = 10000;
         menu.warningTxt = With<Text>("warningTxt", false);
         Fill(menu,
             new Dictionary<string, int> { { "TopTextSprite", 11 } },

@@ -725,6 +725,7 @@ IEnumerator restartLevel()
 		// other two flags are then cleared.
 		if(forpause)
 		{
+			Time.timeScale=0;
 			changeTopImage(1);
 			forfail = false;
 			forcomplete = false;

@@ -311,8 +311,8 @@ public class Levelselection : MonoBehaviour
         levelselectionpanel.SetActive(true);
     }
     /// <summary>
-    /// Level x uses index x-1 in locks and Levels. Levels 1 to the saved "Unlock" value are shown
-    /// as open. When the key is missing, GetInt returns 0 and every level stays locked.
+    /// Level x uses index x-1 in locks and Levels. The levels cleared, 1 to the saved "Unlock"
+    /// value, and the next one are shown as open. When the key is missing, only level 1 is open.
     /// </summary>
     IEnumerator unlockfunctionality()
     {
@@ -320,7 +320,7 @@ public class Levelselection : MonoBehaviour
         {
             int Unlock = PlayerPrefs.GetInt("Unlock");
 
-            if (x <= Unlock)
+            if (x <= Unlock + 1)
             {
                 locks[x - 1].SetActive(false);
                 Levels[x - 1].SetActive(true);
@@ -466,7 +466,7 @@ public class Levelselection : MonoBehaviour
                 selectionScript.GetComponent<SelectionScript>().backtobirdspanel();
                 break;
             case 3:
-                selectionScript.GetComponent<SelectionScript>().backfromlevelselection();
+                backfromcoins();
                 break;
         }
     }

@@ -495,9 +495,9 @@ public class SelectionScript : MonoBehaviour
             birdselectionpanel.SetActive(true);
             ringselectionpanel.SetActive(false);
             
-            // birdIndex goes back to 0 for display, but the saved birdIndex pref is left as it
-            // was, and ringIndex is not reset.
+            // birdIndex goes back to 0 and is saved; ringIndex is not reset.
             birdIndex = 0;
+            PlayerPrefs.SetInt("birdIndex", birdIndex);
             foreach (GameObject ring in ringpanel)
             {
                 ring.SetActive(false);
@@ -754,13 +754,14 @@ public class SelectionScript : MonoBehaviour
     public void backfromlevelselection()
     {
         levelselectionobj.iscoin = false;
-        levelselectionobj.tempEscLevel--;
-        levelselectionobj.changeTopImage(2);
+        levelselectionobj.tempEscLevel = 1;
+        levelselectionobj.changeTopImage(0);
         if (othersound.slidval > 0)
             SoundMenager.Singlton.PlaySound(SoundGame.Button);
         Levelselection.instance.levelselectionpanel.SetActive(false);
         MODESPANEL.SetActive(true);
         plan2.SetActive(true);
+        ringselectionpanel.SetActive(false);
         foreach (GameObject top in Levelselection.instance.topborder)
         {
             top.SetActive(true);
@@ -791,6 +792,7 @@ public class SelectionScript : MonoBehaviour
         plan2.SetActive(true);
         ringselectionpanel.SetActive(true);
         ringIndex = 0;
+        PlayerPrefs.SetInt("ringIndex", ringIndex);
         foreach (GameObject bird in birdspanel)
         {
             bird.SetActive(false);

@@ -1410,6 +1410,7 @@ public class ropetouch : MonoBehaviour
     IEnumerator ropestart()
     {
         yield return new WaitForSeconds(1.5f);
+        stoprope = false;
     }
 
     IEnumerator spikeparticle()
@@ -1674,6 +1675,7 @@ public class ropetouch : MonoBehaviour
         // In the tutorial this releases the hold set by the boost trigger and gives back control.
         if (PlayerPrefs.GetInt("levelno") == 1)
         {
+            stoprope = false;
             shouldRopeMove = true;
             RingMover.rm.touch = true;
             touchbtn.SetActive(true);

@@ -528,6 +528,7 @@ public class LevelTests : GameTest
         Tap("GameManager.backFromPlus");
         Assert.False(Game.StickPlusPanel.activeSelf);
         Assert.Same(Game.TopTextSprite[1], TopImage);
+        Assert.Equal(0f, Time.timeScale);
 
         StartLevel(0, endless: true);
         Fly();
@@ -616,6 +617,11 @@ public class LevelTests : GameTest
         Assert.True(Recorded("analytics: TutorialStep {step_index=3}"));
         Hit("ropetouch", "healthcube");
         Assert.Equal("Collect AidBox to Get Health", run.tutorialtxt.text);
+        Collect("HealthIncrease", 1);
+        Wait(1.6f);
+        Hit("ropetouch", "rope");
+        Wait(3.1f);
+        Assert.True(ropetouch.shouldRopeMove);
 
         Hit("ropetouch", "boosttag");
         Assert.True(run.boostBtn.activeSelf && run.colorpanel.activeSelf);
@@ -626,6 +632,10 @@ public class LevelTests : GameTest
         Assert.False(run.textpanel.activeSelf || run.colorpanel.activeSelf || run.boostBtn.activeSelf);
         Wait(0.2f);
         Assert.True(Rope.localPosition.z < z);
+        Wait(5f);
+        Hit("ropetouch", "rope");
+        Wait(3.1f);
+        Assert.True(ropetouch.shouldRopeMove);
 
         Tap("GameManager.Restart");
         Host.Frame();

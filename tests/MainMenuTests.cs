@@ -1,4 +1,5 @@
 using System;
+using System.Buffers.Binary;
 using System.IO;
 using System.Linq;
 using StandIns;
@@ -393,7 +394,10 @@ public class MainMenuTests : GameTest
         Tap("MainMenuScript.shareScreenshot");
         string[] files = Directory.GetFiles(Application.persistentDataPath, "*.png");
         Assert.Single(files);
-        Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, File.ReadAllBytes(files[0]).Take(4).ToArray());
+        byte[] png = File.ReadAllBytes(files[0]);
+        Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, png.Take(4).ToArray());
+        Assert.Equal(Screen.width, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)));
+        Assert.Equal(Screen.height, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)));
         Assert.True(Recorded("java: android.content.Intent.setAction(ACTION_SEND)"));
         Assert.Contains(Record.Lines, line => line.StartsWith("java: ") && line.Contains("file://" + files[0]));
         Assert.Contains(Record.Lines, line => line.StartsWith("java: ") && line.Contains("startActivity"));

@@ -171,8 +171,13 @@ public class SelectionTests : GameTest
         AssertTopImage(1);
         for (int i = 0; i < 7; i++)
             Assert.False(Selection.ringpanel[i].activeSelf);
-        Assert.True(Selection.birdspanel[0].activeSelf);
         Assert.Equal(2, Levels.tempEscLevel);
+
+        Tap("SelectionScript.select");
+        AssertHoop(0);
+        Tap("SelectionScript.NextStage");
+        Tap("SelectionScript.backtobirdspanel");
+        AssertBird(0);
     }
 
     [Fact]
@@ -184,13 +189,16 @@ public class SelectionTests : GameTest
         Assert.True(Levels.levelselectionpanel.activeSelf);
         for (int i = 0; i < 10; i++)
         {
-            Assert.Equal(i < 3, Levels.Levels[i].activeSelf);
-            Assert.Equal(i >= 3, Levels.locks[i].activeSelf);
+            Assert.Equal(i < 4, Levels.Levels[i].activeSelf);
+            Assert.Equal(i >= 4, Levels.locks[i].activeSelf);
         }
 
         Tap("SelectionScript.backfromlevelselection");
         Assert.False(Levels.levelselectionpanel.activeSelf);
         Assert.True(Levels.MODESPANEL.activeSelf);
+        Assert.False(Selection.ringselectionpanel.activeSelf);
+        AssertTopImage(0);
+        Assert.Equal(1, Levels.tempEscLevel);
         Tap("SelectionScript.CampaingNEW");
         Assert.True(Levels.levelselectionpanel.activeSelf);
         Assert.False(GameManager.isendless);
@@ -228,9 +236,10 @@ public class SelectionTests : GameTest
     [Fact]
     public void LevelOneLoadsOnlyAfterItsStoryIntro()
     {
-        PlayerPrefs.SetInt("Unlock", 1);
         ToHoops(100);
         Tap("SelectionScript.LoadGamePlay");
+        Assert.True(Levels.Levels[0].activeSelf);
+        Assert.False(Levels.Levels[1].activeSelf);
         Tap("Levelselection.levels", "1");
         Assert.True(Levels.startinstorypanel.activeSelf);
         Assert.True(Levels.startstoryparticle.activeSelf);
@@ -276,11 +285,21 @@ public class SelectionTests : GameTest
         Assert.Equal("MainMenu", Host.ActiveScene);
 
         ToHoops(100);
+        Tap("SelectionScript.coinringplus");
+        Escape();
+        Assert.False(Levels.coinpanel.activeSelf);
+        Assert.True(Selection.ringselectionpanel.activeSelf);
+        AssertTopImage(2);
+        Assert.Equal(3, Levels.tempEscLevel);
+
         Tap("SelectionScript.LoadGamePlay");
         Assert.Equal(4, Levels.tempEscLevel);
         Escape();
         Assert.False(Levels.levelselectionpanel.activeSelf);
         Assert.True(Levels.MODESPANEL.activeSelf);
+        Escape();
+        Host.Frame();
+        Assert.Equal("MainMenu", Host.ActiveScene);
     }
 
     [Fact]
