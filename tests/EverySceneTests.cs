@@ -214,6 +214,9 @@ public class EverySceneTests : GameTest
         Camera copy = Host.Find("effectcamera").GetComponent<Camera>();
         Material material = Host.Find("effect").GetComponent<SetCapturedTexture>().material;
         Assert.Equal(DepthTextureMode.Depth, camera.depthTextureMode);
+        Texture2D shown = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+        shown.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+        Assert.Equal(new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false).EncodeToPNG(), shown.EncodeToPNG());
         Assert.Equal(Screen.width, ScreenCapturing.texture.width);
         Assert.Equal(Screen.height, ScreenCapturing.texture.height);
         Assert.Same(ScreenCapturing.texture, material.GetTexture("_ScreenTex"));

@@ -37,6 +37,7 @@ namespace AdvancedParticleKit
 
 				Graphics.Blit(source, texture);
 			}
+			Graphics.Blit(source, destination);
 		}
 
 	}

@@ -242,9 +242,12 @@ namespace StandIns
             {
                 Camera camera = go.GetComponent<Camera>();
                 if (camera == null || !camera.isActiveAndEnabled) continue;
+                MonoBehaviour[] effects = Array.FindAll(go.GetComponents<MonoBehaviour>(), mb => Runs(mb) && FindMethod(mb.GetType(), "OnRenderImage") != null);
+                if (effects.Length == 0) continue;
                 source = source ?? Screen.Capture();
-                foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-                    if (Runs(mb)) Send(mb, "OnRenderImage", source, null);
+                Screen.Undefine();
+                foreach (MonoBehaviour mb in effects)
+                    Send(mb, "OnRenderImage", source, null);
             }
         }
 

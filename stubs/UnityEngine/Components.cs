@@ -104,20 +104,16 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        /// <summary>Copies source into dest, scaled to dest's size.</summary>
+        /// <summary>Copies source into dest, or into the screen when dest is null, scaled to its size.</summary>
         public static void Blit(Texture source, RenderTexture dest)
         {
-            if (dest == null) return;
-            if (dest.width == source.width && dest.height == source.height)
+            Color32[] pixels = dest == null ? Screen.Pixels : dest.pixels;
+            int width = dest == null ? Screen.width : dest.width, height = dest == null ? Screen.height : dest.height;
+            for (int y = 0; y < height; y++)
             {
-                Array.Copy(source.pixels, dest.pixels, dest.pixels.Length);
-                return;
-            }
-            for (int y = 0; y < dest.height; y++)
-            {
-                int row = y * source.height / dest.height * source.width;
-                for (int x = 0; x < dest.width; x++)
-                    dest.pixels[y * dest.width + x] = source.pixels[row + x * source.width / dest.width];
+                int row = y * source.height / height * source.width;
+                for (int x = 0; x < width; x++)
+                    pixels[y * width + x] = source.pixels[row + x * source.width / width];
             }
         }
     }

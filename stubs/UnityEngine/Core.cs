@@ -150,7 +150,8 @@ namespace UnityEngine
         public static int height { get; set; } = 640;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
-        /// <summary>The rendered frame; nothing draws here, so it stays blank.</summary>
+        /// <summary>The frame on the display: blank, as nothing draws, unless a camera's image effects
+        /// leave it unwritten.</summary>
         internal static Color32[] Pixels
         {
             get
@@ -161,12 +162,19 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>What a camera draws: nothing, so a blank frame.</summary>
         internal static RenderTexture Capture()
         {
             if (capture == null || capture.width != width || capture.height != height)
                 capture = new RenderTexture(width, height, 24);
-            capture.pixels = Pixels;
             return capture;
+        }
+
+        /// <summary>A camera with image effects shows only what they write to the screen; the rest is
+        /// undefined, here magenta.</summary>
+        internal static void Undefine()
+        {
+            Array.Fill(Pixels, new Color32 { r = 255, b = 255, a = 255 });
         }
     }
 
