@@ -83,9 +83,8 @@ public class MainMenuScript : MonoBehaviour
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }
         totalcoins = PlayerPrefs.GetInt("Totalcoins");
-        // The 50 joining coins are added on every menu start until play() sets "joiningcoins", so
-        // several visits to the menu before the first game each add 50.
-        if (PlayerPrefs.GetInt("joiningcoins") != 1) { PlayerPrefs.SetInt("Totalcoins", totalcoins + 50); }
+        // The 50 joining coins are added on the first menu start only.
+        if (PlayerPrefs.GetInt("joiningcoins") != 1) { PlayerPrefs.SetInt("Totalcoins", totalcoins + 50); PlayerPrefs.SetInt("joiningcoins", 1); }
         diamondTxt.text = PlayerPrefs.GetInt("Totalcoins").ToString();
         SoundMenager.Singlton.parrot.volume = othersound.slidval;
         if (forbirdselection)

@@ -48,10 +48,9 @@ public class dailyRewardEndless : MonoBehaviour
 		// Saved before the check, so the next call measures from this visit.
 		PlayerPrefs.SetString("PlayDate", newStringDate);
 		day = PlayerPrefs.GetInt("Day");
-		TimeSpan difference = newDate.Subtract(oldDate); // For checking what is the defference between date when the user last played the game and the current date
+		TimeSpan difference = newDate.Date.Subtract(oldDate.Date); // For checking what is the defference between date when the user last played the game and the current date
 
-		// Days counts whole 24-hour spans, so 10 hours after the last play gives 0 and resets the
-		// streak.
+		// Days counts calendar days, so another visit on the same day keeps the streak.
 		if (difference.Days == 1)
 		{
 			day = day + 1;
@@ -67,7 +66,7 @@ public class dailyRewardEndless : MonoBehaviour
 			PlayerPrefs.SetInt("Day", day);
 			
 		}
-		else
+		else if (difference.Days != 0)
 		{
 			PlayerPrefs.SetInt("Day", 0);
 		}

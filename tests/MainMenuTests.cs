@@ -53,7 +53,7 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
-    public void StartAddsJoiningCoinsUntilPlayAndRunsTheJoiningRewardOnce()
+    public void StartAddsJoiningCoinsOnceAndRunsTheJoiningRewardOnce()
     {
         Assert.Equal("50", Menu.diamondTxt.text);
         Assert.Equal(1, Count("onesignal: started"));
@@ -65,15 +65,11 @@ public class MainMenuTests : GameTest
         Assert.True(Find<Rewards>().dailyRewardPanel.activeSelf);
 
         Load("MainMenu");
-        Assert.Equal(100, Coins);
-        Assert.Equal("100", Menu.diamondTxt.text);
+        Assert.Equal(50, Coins);
+        Assert.Equal("50", Menu.diamondTxt.text);
         Wait(0.2f);
-        Assert.Equal(0, PlayerPrefs.GetInt("Day"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Day"));
         Assert.False(Find<Rewards>().dailyRewardPanel.activeSelf);
-
-        Tap("MainMenuScript.play");
-        Load("MainMenu");
-        Assert.Equal(100, Coins);
     }
 
     [Fact]
@@ -343,15 +339,15 @@ public class MainMenuTests : GameTest
 
         SpinUntilStopped("100COINS");
         Assert.Equal(0, PlayerPrefs.GetInt("FREESPIN"));
-        Assert.Equal(100, Coins);
+        Assert.Equal(50, Coins);
         Wait(0.5f);
         Back();
-        Assert.Equal(200, Coins);
-        Assert.Equal("200", menu.diamondTxt.text);
+        Assert.Equal(150, Coins);
+        Assert.Equal("150", menu.diamondTxt.text);
         Assert.False(menu.SPINPANEL.activeSelf);
         Assert.False(menu.freespin.activeSelf);
         Wait(5f);
-        Assert.Equal(200, Coins);
+        Assert.Equal(150, Coins);
     }
 
     [Fact]
@@ -465,8 +461,13 @@ public class MainMenuTests : GameTest
 
         Load("MainMenu");
         Wait(0.2f);
-        Assert.Equal(0, PlayerPrefs.GetInt("Day"));
+        Assert.Equal(2, PlayerPrefs.GetInt("Day"));
         Assert.False(Find<Rewards>().dailyRewardPanel.activeSelf);
+
+        PlayerPrefs.SetString("PlayDate", Convert.ToString(DateTime.Today.AddMinutes(-1)));
+        Load("MainMenu");
+        Wait(0.2f);
+        Assert.Equal(3, PlayerPrefs.GetInt("Day"));
 
         Visit(3, 4);
         Assert.Equal(0, PlayerPrefs.GetInt("Day"));

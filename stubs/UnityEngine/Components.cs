@@ -109,6 +109,11 @@ namespace UnityEngine
         {
             Color32[] pixels = dest == null ? Screen.Pixels : dest.pixels;
             int width = dest == null ? Screen.width : dest.width, height = dest == null ? Screen.height : dest.height;
+            if (width == source.width && height == source.height)
+            {
+                Array.Copy(source.pixels, pixels, pixels.Length);
+                return;
+            }
             for (int y = 0; y < height; y++)
             {
                 int row = y * source.height / height * source.width;
