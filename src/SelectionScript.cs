@@ -370,6 +370,7 @@ public class SelectionScript : MonoBehaviour
             {
                 SoundMenager.Singlton.PlaySound(SoundGame.eagle);
                 SoundMenager.Singlton.StopSound(SoundGame.hummingbird);
+                SoundMenager.Singlton.StopSound(SoundGame.parrot);
             }
         }
 
@@ -380,6 +381,7 @@ public class SelectionScript : MonoBehaviour
             {
                 SoundMenager.Singlton.PlaySound(SoundGame.hummingbird);
                 SoundMenager.Singlton.StopSound(SoundGame.sparrow);
+                SoundMenager.Singlton.StopSound(SoundGame.eagle);
             }
         }
 
@@ -399,6 +401,7 @@ public class SelectionScript : MonoBehaviour
                 SoundMenager.Singlton.PlaySound(SoundGame.parrot);
                 SoundMenager.Singlton.StopSound(SoundGame.eagle);
                 SoundMenager.Singlton.StopSound(SoundGame.hummingbird);
+                SoundMenager.Singlton.StopSound(SoundGame.sparrow);
             }
         }
         // Runs last so the Buy and Continue UI matches the new index.
@@ -450,6 +453,7 @@ public class SelectionScript : MonoBehaviour
             {
                 SoundMenager.Singlton.StopSound(SoundGame.eagle);
                 SoundMenager.Singlton.PlaySound(SoundGame.hummingbird); 
+                SoundMenager.Singlton.StopSound(SoundGame.sparrow);
             }
         }
 
@@ -459,6 +463,7 @@ public class SelectionScript : MonoBehaviour
             {
                 SoundMenager.Singlton.PlaySound(SoundGame.sparrow);
                 SoundMenager.Singlton.StopSound (SoundGame.hummingbird);
+                SoundMenager.Singlton.StopSound(SoundGame.parrot);
             }
         }
         else if (birdIndex == 3)
@@ -468,6 +473,7 @@ public class SelectionScript : MonoBehaviour
                 SoundMenager.Singlton.StopSound(SoundGame.sparrow);
                 SoundMenager.Singlton.PlaySound(SoundGame.parrot);
                 SoundMenager.Singlton.StopSound(SoundGame.hummingbird);
+                SoundMenager.Singlton.StopSound(SoundGame.eagle);
             }
         }
         birdlockcheck();
@@ -507,6 +513,7 @@ public class SelectionScript : MonoBehaviour
                 bird.SetActive(false);
             }
             birdspanel[birdIndex].SetActive(true);
+            birdlockcheck();
 
         } 
     }
@@ -803,6 +810,7 @@ public class SelectionScript : MonoBehaviour
             ring.SetActive(false);
         }
         ringpanel[ringIndex].SetActive(true);
+        ringlockcheck();
 
         // The analytics event names are one-based: index 0 sends Bird1.
         if (birdIndex == 0)

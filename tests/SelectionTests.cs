@@ -175,9 +175,14 @@ public class SelectionTests : GameTest
 
         Tap("SelectionScript.select");
         AssertHoop(0);
+        Assert.True(Selection.ContinueBtn1.activeSelf);
+        Assert.False(Selection.BuyBtn1.activeSelf);
+        Tap("SelectionScript.NextStage");
         Tap("SelectionScript.NextStage");
         Tap("SelectionScript.backtobirdspanel");
         AssertBird(0);
+        Assert.True(Selection.ContinueBtn.activeSelf);
+        Assert.False(Selection.BuyBtn.activeSelf);
     }
 
     [Fact]
