@@ -212,11 +212,17 @@ public class GameManager : MonoBehaviour {
                 // counts as a reward.
                 isrewardedplayingG = false;
                 Admob.Instance().showInterstitial();
-                // The handler is added on every press that reaches this branch.
-                // interstitialHandler runs once per subscription when the ad closes, and
-                // isrewardedplayingG lets only the first of them start the payout.
+                // The handler is added on every press that reaches this branch and removed when
+                // the ad closes.
                 Admob.Instance().interstitialEventHandler += interstitialHandler;
 
+            }
+            else
+            {
+                dummyimage.SetActive(true);
+                NetText.SetActive(false);
+                Adtext.SetActive(true);
+                StartCoroutine(DeActiveImage());
             }
 
         }
@@ -294,6 +300,7 @@ public class GameManager : MonoBehaviour {
 
         if (eventName == AdmobEvent.onAdClosed)
         {
+            Admob.Instance().interstitialEventHandler -= interstitialHandler;
             if (!isrewardedplayingG)
             {
                 getcoinsafterAd();

@@ -426,9 +426,15 @@ public class Levelselection : MonoBehaviour
                 {
                     isrewardedplyingL = false;
                     admob.Admob.Instance().showInterstitial();
-                    // The handler is attached after showInterstitial and is never removed, so it
-                    // can be attached again on a later press.
+                    // The handler is attached after showInterstitial and removed on close.
                     admob.Admob.Instance().interstitialEventHandler += interstitialHandler;
+                }
+                else
+                {
+                    dummyimage.SetActive(true);
+                    NetText.SetActive(false);
+                    Adtext.SetActive(true);
+                    StartCoroutine(DeActiveImage());
                 }
                 #endregion
             }
@@ -526,6 +532,7 @@ public class Levelselection : MonoBehaviour
     {
         if (eventName == admob.AdmobEvent.onAdClosed)
         {
+            admob.Admob.Instance().interstitialEventHandler -= interstitialHandler;
             // isrewardedplyingL is cleared before the interstitial is shown, so each close starts
             // the coin count-up only once. A new interstitial is then loaded for the next press.
             if (!isrewardedplyingL)

@@ -360,16 +360,20 @@ public class MainMenuScript : MonoBehaviour
                 }
                 else
                 {
-                    // If neither ad network is ready nothing is shown and isBtnPressed stays true,
-                    // so later presses only show the busy notice.
+                    // If neither ad network is ready the ad notice shows until the button frees.
                     if (admob.Admob.Instance().isInterstitialReady())
                     {
                         isRewardPlaying = false;
                         admob.Admob.Instance().showInterstitial();
-                        // The handler is added again on every interstitial shown, so after n shows
-                        // it is called n times per event; isRewardPlaying makes sure the reward
-                        // runs only once per close.
+                        // The handler is added on every interstitial shown and removed on close.
                         admob.Admob.Instance().interstitialEventHandler += interstitialHandler;
+                    }
+                    else
+                    {
+                        dummyimage.SetActive(true);
+                        NetText.SetActive(false);
+                        Adtext.SetActive(true);
+                        StartCoroutine(DeActiveImage());
                     }
                 }
             }
@@ -455,6 +459,7 @@ public class MainMenuScript : MonoBehaviour
     {
         if (eventName == admob.AdmobEvent.onAdClosed)
         {
+            admob.Admob.Instance().interstitialEventHandler -= interstitialHandler;
             if (!isRewardPlaying)
             {
                 isRewardPlaying = true;

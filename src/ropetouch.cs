@@ -429,13 +429,13 @@ public class ropetouch : MonoBehaviour
                 SoundMenager.Singlton.PlaySound(SoundGame.newcollision);
             }
 
-            // At zero health the rope hit fails the run, except on tutorial level 1 or during a
-            // boost.
+            // At zero health the rope hit fails the run, except on tutorial level 1, during a
+            // boost or when the run has already failed.
             if (health == 0)
             {
                 if (PlayerPrefs.GetInt("levelno") != 1)
                 {
-                    if (nofailwhenboost == false)
+                    if (nofailwhenboost == false && isfail == false)
                     {
                         StartCoroutine(fail());
                     }
@@ -765,7 +765,7 @@ public class ropetouch : MonoBehaviour
                 }
                 else
                 {
-                    if (nofailwhenboost == false)
+                    if (nofailwhenboost == false && isfail == false)
                     {
                         StartCoroutine(fail());
                     }
@@ -2103,10 +2103,16 @@ public class ropetouch : MonoBehaviour
                     isrewardedplayingR = false;
                     Admob.Instance().showInterstitial();
                     Admob.Instance().loadInterstitial();
-                    // The handler is added on every show, so isrewardedplayingR lets only the
-                    // first close pay out.
+                    // The handler is added on every show and removed on close, so it runs once.
                     Admob.Instance().interstitialEventHandler += interstitialHandler;
 
+                }
+                else
+                {
+                    dummyimage.SetActive(true);
+                    NetText.SetActive(false);
+                    Adtext.SetActive(true);
+                    StartCoroutine(DeActiveImage());
                 }
             }
             else
@@ -2236,6 +2242,7 @@ public class ropetouch : MonoBehaviour
     {
         if (eventName == AdmobEvent.onAdClosed)
         {
+            Admob.Instance().interstitialEventHandler -= interstitialHandler;
             if (isrewardedplayingR == false)
             {
                 isrewardedplayingR = true;

@@ -396,11 +396,14 @@ public class LevelTests : GameTest
     [Fact]
     public void AnEndlessFailBanksTheCoinsAndAnAdDoublesThemOnce()
     {
+        Host.Reachable = false;
         StartLevel(0, endless: true);
+        Host.Reachable = true;
         Fly();
         Collect("Diamond", 2);
         Hit("ropetouch", "rope");
         Wait(3.1f);
+        Hit("ropetouch", "rope");
         Hit("ropetouch", "rope");
         Wait(2.1f);
 
@@ -411,6 +414,11 @@ public class LevelTests : GameTest
         Wait(0.5f);
         Assert.Equal("52", Run.failTotalDiamond.text);
 
+        Host.UnityAdsReady = false;
+        Tap("ropetouch.doubleyourcoins");
+        Assert.True(Run.dummyimage.activeSelf && Run.Adtext.activeSelf);
+        Wait(2.1f);
+        Host.UnityAdsReady = true;
         Tap("ropetouch.doubleyourcoins");
         Assert.True(Recorded("ad: unity video Finished"));
         Wait(0.7f);
