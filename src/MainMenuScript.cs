@@ -795,6 +795,7 @@ public class MainMenuScript : MonoBehaviour
 
             // encode texture into PNG
             byte[] bytes = texture.EncodeToPNG();
+            Destroy(texture);
 
             // save to a file
             string filePath = System.IO.Path.Combine(Application.persistentDataPath, DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
@@ -813,7 +814,7 @@ public class MainMenuScript : MonoBehaviour
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "I challenge you to come and beat my highscore in this\nFlying Bird Hoop \nhttps://play.google.com/store/apps/details?id=com.examplestudio.flyingbird.games.free");
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "can you do that?");
-                intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+                intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
                 AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

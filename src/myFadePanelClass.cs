@@ -15,10 +15,12 @@ public class myFadePanelClass : MonoBehaviour
     {
         // Starts from the current alpha, so a fade started partway through another one continues
         // smoothly.
+        StopAllCoroutines();
         StartCoroutine(FadeCanvusGroup(uiElement, uiElement.alpha, 1, 1.5f));
     }
     public void FadeOut()
     {
+        StopAllCoroutines();
         StartCoroutine(FadeCanvusGroup(uiElement, uiElement.alpha, 0, 1.5f));
     }
     /// <summary>

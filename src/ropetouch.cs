@@ -918,7 +918,7 @@ public class ropetouch : MonoBehaviour
           
           
             // Reports only the tier the new stick total falls in. For example, 60 sticks reports
-            // only the 50-stick tier; the top tier needs exactly 200.
+            // only the 50-stick tier; the top tier takes 200 or more.
             if (PlayerPrefs.GetInt("TotalSticks") >= 10 && PlayerPrefs.GetInt("TotalSticks") < 50)
             {
                 Social.ReportProgress("YOUR_ACHIEVEMENT_ID_10_STICKS", 100.0f, (bool success) =>
@@ -961,7 +961,7 @@ public class ropetouch : MonoBehaviour
                     }
                 });
             }
-            else if (PlayerPrefs.GetInt("TotalSticks") == 200)
+            else if (PlayerPrefs.GetInt("TotalSticks") >= 200)
             {
                 Social.ReportProgress("YOUR_ACHIEVEMENT_ID_200_STICKS", 100.0f, (bool success) =>
                 {
@@ -1347,8 +1347,9 @@ public class ropetouch : MonoBehaviour
     }
     IEnumerator stopanim()
     {
+        Transform hoop = test;
         yield return new WaitForSeconds(0.4f);
-        test.GetComponent<Renderer>().material.color = Color.white;
+        hoop.GetComponent<Renderer>().material.color = Color.white;
 
     }
     /// <summary>
@@ -1777,7 +1778,7 @@ public class ropetouch : MonoBehaviour
             failTotalDiamond.text = totalDiamonds.ToString();
             doublecoinbtn.SetActive(true);
             failDangerPanel.SetActive(false);
-            // Only the tier the new total falls in is reported. The top tier needs exactly 5000.
+            // Only the tier the new total falls in is reported. The top tier takes 5000 or more.
             if(PlayerPrefs.GetInt("Totalcoins") >= 300 && PlayerPrefs.GetInt("Totalcoins") < 500)
             {
                 Social.ReportProgress("YOUR_ACHIEVEMENT_ID_300_COINS", 100.0f, (bool success) =>
@@ -1834,7 +1835,7 @@ public class ropetouch : MonoBehaviour
                     }
                 });
             }
-            else if (PlayerPrefs.GetInt("Totalcoins") == 5000)
+            else if (PlayerPrefs.GetInt("Totalcoins") >= 5000)
             {
                 Social.ReportProgress("YOUR_ACHIEVEMENT_ID_5000_COINS", 100.0f, (bool success) =>
                 {

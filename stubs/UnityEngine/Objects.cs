@@ -254,6 +254,11 @@ namespace UnityEngine
             Host.StopCoroutine(this, routine);
         }
 
+        public void StopAllCoroutines()
+        {
+            Host.StopAllCoroutines(this);
+        }
+
 
         public void Invoke(string methodName, float time)
         {
