@@ -376,8 +376,12 @@ public class RingMover : MonoBehaviour
                     ropetouch.shouldRopeMove = true;
                     handmoveright.SetActive(false);
                     ropetouch.rightMove = false;
-                    // This adds a second 0.01 nudge in the same frame as the step above.
-                    Donut.transform.position = Donut.transform.position + new Vector3(0.01f, 0, 0);
+                    // This adds a second 0.01 nudge in the same frame as the step above, within the
+                    // same limit.
+                    if (Donut.transform.position.x - startposx < upperlimit)
+                    {
+                        Donut.transform.position = Donut.transform.position + new Vector3(0.01f, 0, 0);
+                    }
                 }
             }
         }
