@@ -385,8 +385,8 @@ public class ropetouch : MonoBehaviour
         // A second interstitial, kept apart from the Admob plugin ad, shown only on the odd-level
         // reward panel in daiReward.
         levelAd = new GoogleMobileAds.Api.InterstitialAd("YOUR_ADMOB_LEVEL_INTERSTITIAL_UNIT_ID");
-        AdRequest request2 = new AdRequest.Builder().Build();
-        levelAd.LoadAd(request2);
+        AdRequest request = new AdRequest.Builder().Build();
+        levelAd.LoadAd(request);
 
     }
 
@@ -422,7 +422,7 @@ public class ropetouch : MonoBehaviour
             check = col.transform;
             // The hoop renderer is taken as the grandparent of the collider; the hoop prefab must
             // keep that two-level layout or the red flash hits the wrong object.
-            test = check.parent.parent.transform;
+            test = check.parent.parent;
             vibration.Vibrate(500);
             if (othersound.slidval > 0)
             {
@@ -560,12 +560,12 @@ public class ropetouch : MonoBehaviour
         if (col.tag == "Complete")
         {
             iscomplete = true;
-            // checkkkk opens the gift panel after 0.29 s. giftpanel then waits another 0.5 s.
-            StartCoroutine(checkkkk());
+            // giftpanelLate opens the gift panel after 0.29 s. giftpanel then waits another 0.5 s.
+            StartCoroutine(giftpanelLate());
             img.gameObject.SetActive(true);
             img.enabled = true;
             // The ending story panel opens 2 s after the finish.
-            Invoke("fakepan", 2f);
+            Invoke("endingStoryLate", 2f);
             // The string overload passes 0.5 f as the argument; it does not delay the call.
             StartCoroutine("hereComplete", 0.5f);
             if (PlayerPrefs.GetInt("levelno") == 1)
@@ -992,7 +992,7 @@ public class ropetouch : MonoBehaviour
 
         mainboost.GetComponent<DOTweenAnimation>().DOPause();
         StartCoroutine("complete", 0.8f);
-        StopCoroutine(checkkkk());
+        StopCoroutine(giftpanelLate());
 
         abovecompremstickstxt.text = PlayerPrefs.GetInt("TotalSticks").ToString();
         // Takes this level's pickups off the sticks still needed. For example, 200 with 35 picked
@@ -1004,9 +1004,6 @@ public class ropetouch : MonoBehaviour
             if (Remainningstikes >= 0)
             {
                 RemSticktext.text = Remainningstikes.ToString();
-                int tmpRem = Remainningstikes;
-                Remainningstikes = tmpRem;
-
             }
         }
         else
@@ -1020,9 +1017,8 @@ public class ropetouch : MonoBehaviour
         // count.
         PlayerPrefs.SetInt("Remainningstikes", Remainningstikes);
         PlayerPrefs.SetInt("Totalcoins", PlayerPrefs.GetInt("Totalcoins"));
-        int hhh = levelno;
         // Level number plus seconds played since the scene loaded.
-        AnalyticsEvent.LevelComplete(hhh, new Dictionary<string, object> {
+        AnalyticsEvent.LevelComplete(levelno, new Dictionary<string, object> {
          { "Time", endLessTime },
          });
         // One achievement per level cleared. These are reported on every clear, not just the
@@ -1319,7 +1315,7 @@ public class ropetouch : MonoBehaviour
 
     }
 
-    IEnumerator checkkkk()
+    IEnumerator giftpanelLate()
     {
         yield return new WaitForSeconds(0.29f);
         StartCoroutine(giftpanel());
@@ -1328,7 +1324,7 @@ public class ropetouch : MonoBehaviour
     /// <summary>
     /// Opens the ending story. The eagle wings go after 1 s, the held stick after 1.2 s.
     /// </summary>
-    void fakepan()
+    void endingStoryLate()
     {
         EndingStoryPanel.SetActive(true);
         img.gameObject.SetActive(false);
@@ -1459,8 +1455,8 @@ public class ropetouch : MonoBehaviour
             {
               
                   levelAd.Show();
-                AdRequest request2 = new AdRequest.Builder().Build();
-                levelAd.LoadAd(request2);
+                AdRequest request = new AdRequest.Builder().Build();
+                levelAd.LoadAd(request);
             }
         }
     }
@@ -1515,7 +1511,7 @@ public class ropetouch : MonoBehaviour
         if (PlayerPrefs.GetInt("levelno") == 1 || PlayerPrefs.GetInt("levelno") == 2 || PlayerPrefs.GetInt("levelno") == 3 || PlayerPrefs.GetInt("levelno") == 5 || PlayerPrefs.GetInt("levelno") == 6 && PlayerPrefs.GetInt("specialoffer") == 1 || PlayerPrefs.GetInt("levelno") == 7 || PlayerPrefs.GetInt("levelno") == 8 || PlayerPrefs.GetInt("levelno") == 9)
         {
 
-            Invoke("invoKcomp", 9f);
+            Invoke("completepanelLate", 9f);
             GameManager.forpause = false;
             GameManager.forfail = false;
             GameManager.forcomplete = true;
@@ -1561,7 +1557,7 @@ public class ropetouch : MonoBehaviour
         }
     }
 
-    void invoKcomp()
+    void completepanelLate()
     {
 
         completepanel.SetActive(true);
@@ -1613,12 +1609,12 @@ public class ropetouch : MonoBehaviour
     /// Hides the pickup and plays the effect where it stood, 0.1 units to the right. The pickup
     /// stays hidden until RePositionRope brings it back.
     /// </summary>
-    IEnumerator activeparticle(GameObject Ps, GameObject pos)
+    IEnumerator activeparticle(GameObject particle, GameObject pickup)
     {
-        pos.SetActive(false);
-        Ps.transform.position = pos.transform.position + new Vector3(0.1f, 0, 0);
-        Ps.SetActive(true);
-        Ps.GetComponent<ParticleSystem>().Play();
+        pickup.SetActive(false);
+        particle.transform.position = pickup.transform.position + new Vector3(0.1f, 0, 0);
+        particle.SetActive(true);
+        particle.GetComponent<ParticleSystem>().Play();
 
         yield return new WaitForSeconds(0f);
 
@@ -1699,7 +1695,7 @@ public class ropetouch : MonoBehaviour
 
     /// <summary>
     /// Called after a hit that costs health. It shows the danger panel, moves the rope back to the
-    /// spawn point, and rr starts it again after 3 s.
+    /// spawn point, and resumeAfterHit starts it again after 3 s.
     /// </summary>
     public IEnumerator reload()
     {
@@ -1717,7 +1713,7 @@ public class ropetouch : MonoBehaviour
         mainboost.GetComponent<DOTweenAnimation>().DOPause();
         transform.position = originalpos;
 
-        StartCoroutine(rr());
+        StartCoroutine(resumeAfterHit());
         yield return new WaitForSeconds(1);
         // Saves and reloads through Serialize 1 s after the hit.
         Serialize.instance.savedata();
@@ -1730,7 +1726,7 @@ public class ropetouch : MonoBehaviour
     /// Brings the run back 3 s after a hit: it restores the ring and input and restarts the rope
     /// unless a tutorial hold is on.
     /// </summary>
-    IEnumerator rr()
+    IEnumerator resumeAfterHit()
     {
 
         yield return new WaitForSeconds(3);
@@ -1912,13 +1908,13 @@ public class ropetouch : MonoBehaviour
             doublecoinbtn.SetActive(false);
         }
         yield return new WaitForSecondsRealtime(0.5f);
-        openeye.GetComponent<Image>().fillAmount = 0;
+        openeye.fillAmount = 0;
         mouthopen.SetActive(true);
         mouthclose.SetActive(false);
         yield return new WaitForSecondsRealtime(0.5f);
         mouthopen.SetActive(false);
         mouthclose.SetActive(true);
-        openeye.GetComponent<Image>().fillAmount = 1;
+        openeye.fillAmount = 1;
         StartCoroutine(parrotmovement());
 
     }
@@ -2294,7 +2290,7 @@ public class ropetouch : MonoBehaviour
         StartCoroutine(countdown());
     }
     /// <summary>
-    /// Countdown digits after a hit, about 2.2 s in all. It covers the 3 s pause in rr, but does
+    /// Countdown digits after a hit, about 2.2 s in all. It covers the 3 s pause in resumeAfterHit, but does
     /// not restart the rope.
     /// </summary>
     IEnumerator countingGO()
