@@ -28,10 +28,10 @@ public class RePositionRope : MonoBehaviour
 
     public float timer;
     /// <summary>
-    /// ropeReno counts how many segments have been recycled. Power and health are only placed on
-    /// every second one.
+    /// recycledRopes counts how many segments have been recycled. Power and health are only placed
+    /// on every second one.
     /// </summary>
-    private int ropeno, diamondCount, PowerCount, HealthCount, SpikeCount, ropeReno;
+    private int ropeno, diamondCount, PowerCount, HealthCount, SpikeCount, recycledRopes;
     public int[] allLevelTime;
     private int levelTime, levelno;
     public Mesh coinMesh, Branchmesh, presentCoinMesh;
@@ -158,12 +158,12 @@ public class RePositionRope : MonoBehaviour
     {
         // The join point must be updated before coins are placed. findRandomDiamondPos uses
         // endingRopePos, so coins land at the end of the segment just added.
-        endingRopePos.position = temprope.GetChild(0).transform.position;
+        endingRopePos.position = temprope.GetChild(0).position;
 
         temprope.SetParent(MainRope.transform);
-        midPoint.position = temprope.GetChild(4).transform.position;
-        leftPoint.position = temprope.GetChild(3).transform.position;
-        rightPoint.position = temprope.GetChild(5).transform.position;
+        midPoint.position = temprope.GetChild(4).position;
+        leftPoint.position = temprope.GetChild(3).position;
+        rightPoint.position = temprope.GetChild(5).position;
 
         if (PlayerPrefs.GetInt("levelno") == 1 || PlayerPrefs.GetInt("levelno") == 2)
         {
@@ -210,7 +210,7 @@ public class RePositionRope : MonoBehaviour
         {
             trans1.transform.GetChild(0).GetComponent<MeshFilter>().mesh = presentCoinMesh;
             trans1.transform.GetChild(0).GetComponent<MeshRenderer>().material = presentCoinMat;
-            trans1.gameObject.GetComponent<Renderer>().material = presentps;
+            trans1.GetComponent<Renderer>().material = presentps;
         }
         findRandomDiamondPos();
     }
@@ -392,12 +392,12 @@ public class RePositionRope : MonoBehaviour
         {
             // Both spikes are placed at leftPoint, and the rotation tells them apart.
             allSpike[0].rotation = LSpikePos.rotation;
-            MoveSpikeLeftRight(allSpike[0], leftPoint.position + new Vector3(0, 0, 0));
+            MoveSpikeLeftRight(allSpike[0], leftPoint.position);
         }
         if (SpikeCount == 2 || SpikeCount == 3)
         {
             allSpike[1].rotation = RSpikePos.rotation;
-            MoveSpikeLeftRight(allSpike[1], leftPoint.position + new Vector3(0,0, 0));
+            MoveSpikeLeftRight(allSpike[1], leftPoint.position);
         }
     }
     void MoveSpikeLeftRight(Transform SpikeToMove, Vector3 Temppos)
@@ -437,14 +437,14 @@ public class RePositionRope : MonoBehaviour
             }
                      
             findRandomRopes();
-            ropeReno++;
+            recycledRopes++;
             findRandomDiamondPos();
             findRandomSpikePos();
-            if(ropeReno % 2 == 0)
+            if(recycledRopes % 2 == 0)
             {
                 findRandomPowerPos();
             }
-            if (ropeReno % 2 == 0)
+            if (recycledRopes % 2 == 0)
             {
                 findRandomHealthPos();
             }
@@ -453,28 +453,28 @@ public class RePositionRope : MonoBehaviour
         if (col.tag == "Diamond")
         {
             col.transform.SetParent(diamondsParent.transform);
-            col.transform.gameObject.SetActive(false);
+            col.gameObject.SetActive(false);
             allDiamonds.Add(col.transform);
             
         }
         if (col.tag == "HealthIncrease")
         {
             col.transform.SetParent(HealthParent.transform);
-            col.transform.gameObject.SetActive(false);
+            col.gameObject.SetActive(false);
             allHealth.Add(col.transform);
             
         }
         if (col.tag == "SpeedBoster")
         {
             col.transform.SetParent(PowerParent.transform);
-            col.transform.gameObject.SetActive(false);
+            col.gameObject.SetActive(false);
             allPower.Add(col.transform);
             
         }
         if (col.tag == "Spike")
         {
             col.transform.SetParent(SpikeParent.transform);
-            col.transform.gameObject.SetActive(false);
+            col.gameObject.SetActive(false);
             allSpike.Add(col.transform);
         }
     }
@@ -485,25 +485,25 @@ public class RePositionRope : MonoBehaviour
     public void diamondAdd(GameObject diamonds)
     {
         diamonds.transform.SetParent(diamondsParent.transform);
-        diamonds.transform.gameObject.SetActive(false);
+        diamonds.SetActive(false);
         allDiamonds.Add(diamonds.transform);
     }
     public void PowerAdd(GameObject power)
     {
         power.transform.SetParent(PowerParent.transform);
-        power.transform.gameObject.SetActive(false);
+        power.SetActive(false);
         allPower.Add(power.transform);
     }
     public void HealthAdd(GameObject health)
     {
         health.transform.SetParent(HealthParent.transform);
-        health.transform.gameObject.SetActive(false);
+        health.SetActive(false);
         allHealth.Add(health.transform);
     }
     public void spikeAdd(GameObject spike)
     {
         spike.transform.SetParent(SpikeParent.transform);
-        spike.transform.gameObject.SetActive(false);
+        spike.SetActive(false);
         allSpike.Add(spike.transform);
     }
 }

@@ -306,15 +306,9 @@ public class RingMover : MonoBehaviour
     }
     private void UpdateTargeting()
     {
-        Vector3 distance_to_screen = beginTargetPos;
+        decidemovment();
         // Both points are projected at the camera's distance from z=0, which yields world
         // positions on that plane.
-        Vector3 TargetPos = mainCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, -mainCamera.transform.position.z));
-        Vector3 pos_move = TargetPos - beginTargetPos;
-
-        float distance_to_screen2 = Vector3.Distance(distance_to_screen, TargetPos);
-
-        decidemovment();
         endPos = mainCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, -mainCamera.transform.position.z));
         
     }
@@ -327,19 +321,19 @@ public class RingMover : MonoBehaviour
     public void decidemovment()
     {
         posxDiff = Donut.transform.position.x - startposx;
-        float distance = beginTargetPos.y - endPos.y;
-        float distance2 = beginTargetPos.x - endPos.x;
+        float distanceY = beginTargetPos.y - endPos.y;
+        float distanceX = beginTargetPos.x - endPos.x;
 
-        if (distance2 < 0)
+        if (distanceX < 0)
         {
-            distance2 = -1 * distance2;
+            distanceX = -1 * distanceX;
         }
-        if (distance < 0)
+        if (distanceY < 0)
         {
-            distance = -1 * distance;
+            distanceY = -1 * distanceY;
         }
 
-        if (distance2 > distance)
+        if (distanceX > distanceY)
         {
             if (endPos.x > beginTargetPos.x)
             {
