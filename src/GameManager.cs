@@ -14,7 +14,7 @@ public class GameManager : MonoBehaviour {
 
 	public static GameManager instance = null;
 
-	string scene1;
+	string sceneName;
 
 
     public static bool isnext;
@@ -44,7 +44,7 @@ public class GameManager : MonoBehaviour {
     public Text cointxt, sticktxt;
 	public GameObject [] topborder;
 	public Sprite [] TopTextSprite;
-	static int COUNT =0;
+	static int tipCount =0;
 
 	public static bool forpause;
 
@@ -65,7 +65,7 @@ public class GameManager : MonoBehaviour {
 	public void changeTopImage(int imageIndex)
 	{
 		// The index must be within TopTextSprite. The indices used here are 1, 2, 3, 5 and 6.
-		topTextImage.GetComponent<Image>().sprite = TopTextSprite [imageIndex];
+		topTextImage.sprite = TopTextSprite [imageIndex];
 		topTextImage.GetComponent<DG.Tweening.DOTweenAnimation> ().DORestart (false);
 		bgTextImg.GetComponent<DG.Tweening.DOTweenAnimation> ().DORestart (false);
 	}
@@ -113,7 +113,7 @@ public class GameManager : MonoBehaviour {
 		SoundMenager.Singlton.StopSound(SoundGame.startingstory);
 		gamestarted=false;
 
-		scene1=SceneManager.GetActiveScene().name;
+		sceneName=SceneManager.GetActiveScene().name;
 
 		if(!isendless)
 		{
@@ -389,7 +389,7 @@ IEnumerator restartLevel()
 		// survive the scene reload.
 		StartCoroutine(resetvalues());
 
-		AsyncOperation asyn=SceneManager.LoadSceneAsync(scene1);
+		AsyncOperation asyn=SceneManager.LoadSceneAsync(sceneName);
 		// timeScale is restored in case the restart came from the paused state, where it is 0.
 		Time.timeScale = 1;
 		gamestarted=false;
@@ -423,9 +423,9 @@ IEnumerator restartLevel()
 		forpause = true;
 		forcomplete = false;
 		forfail = false;
-		// COUNT cycles 1, 2, 3 across pauses to rotate the tips. It is static, so the cycle
+		// tipCount cycles 1, 2, 3 across pauses to rotate the tips. It is static, so the cycle
 		// carries over between scene loads.
-		COUNT++;
+		tipCount++;
 		foreach(GameObject top in topborder)
 		{
 			top.SetActive(true);
@@ -463,24 +463,24 @@ IEnumerator restartLevel()
 		// so timeScale must be 1 first.
 		Time.timeScale=0;
 
-		if (COUNT == 1) 
+		if (tipCount == 1) 
 		{
 			TIP1.SetActive (true);
 			TIP2.SetActive (false);
 			TIP3.SetActive (false);
 		} 
-		else if (COUNT == 2) 
+		else if (tipCount == 2) 
 		{
 			TIP2.SetActive (true);
 			TIP1.SetActive (false);
 			TIP3.SetActive (false);
 		} 
-		else if (COUNT == 3) 
+		else if (tipCount == 3) 
 		{
 			TIP3.SetActive (true);
 			TIP1.SetActive (false);
 			TIP2.SetActive (false);
-			COUNT = 0;
+			tipCount = 0;
 		}
 		
 

@@ -197,7 +197,7 @@ public class Levelselection : MonoBehaviour
     /// </summary>
     public void changeTopImage(int imageIndex)
     {
-        topTextImage.GetComponent<Image>().sprite = TopTextSprite[imageIndex];
+        topTextImage.sprite = TopTextSprite[imageIndex];
         topTextImage.GetComponent<DOTweenAnimation>().DORestart(false);
         bgTextImg.GetComponent<DOTweenAnimation>().DORestart(false);
     }
@@ -574,9 +574,7 @@ public class Levelselection : MonoBehaviour
             BirdSelPanel.SetActive(false);
             changeTopImage(0);
             birdIndex = 0;
-            // The assignment inside the index sets birdIndex to 0 again, so panel 0 is shown and
-            // saved.
-            birdspanel[birdIndex = 0].SetActive(true);
+            birdspanel[birdIndex].SetActive(true);
             PlayerPrefs.SetInt("birdIndex", birdIndex);
         }
     }
@@ -665,23 +663,23 @@ public class Levelselection : MonoBehaviour
         if (PlayerPrefs.GetInt("parrot") == 1)
         {
             yield return new WaitForSeconds(0.5f);
-            Popeneye.GetComponent<Image>().fillAmount = 0;
+            Popeneye.fillAmount = 0;
             Pmouthopen.SetActive(true);
             Pmouthclose.SetActive(false);
             yield return new WaitForSecondsRealtime(0.5f);
             Pmouthopen.SetActive(false);
             Pmouthclose.SetActive(true);
-            Popeneye.GetComponent<Image>().fillAmount = 1;
+            Popeneye.fillAmount = 1;
             ParrotFeather.GetComponent<DOTweenAnimation>().DORestart(false);
         }
         else
         {
             yield return new WaitForSeconds(0.5f);
-            Popeneye.GetComponent<Image>().fillAmount = 0;
+            Popeneye.fillAmount = 0;
             ParrotFeather.GetComponent<DOTweenAnimation>().DOPause();
             Pmouthclose.SetActive(true);
             yield return new WaitForSeconds(0.5f);
-            Popeneye.GetComponent<Image>().fillAmount = 1;
+            Popeneye.fillAmount = 1;
         }
         if (!SelectionScript.coroutinbool)
         {

@@ -64,10 +64,10 @@ public class MainMenuScript : MonoBehaviour
     /// <summary>
     /// Records which panel the back key should close next; see checkOnEsc for the mapping.
     /// </summary>
-    public void assigningOrder(int tempO,int tempSubO)
+    public void assigningOrder(int order,int subOrder)
     {
-        tempEscOrder = tempO;
-        tempEscSubOrder = tempSubO;
+        tempEscOrder = order;
+        tempEscSubOrder = subOrder;
     }
     void Start()
     {
@@ -179,8 +179,7 @@ public class MainMenuScript : MonoBehaviour
             {
                 // Format indexes are swapped on purpose: {1} is minutes and {0} is seconds, so 4
                 // minutes 7 seconds shows as "4:07".
-                string currentTimer = string.Format("{1:0}:{0:00}", seconds, minutes);
-                timertxt.text = currentTimer.ToString();
+                timertxt.text = string.Format("{1:0}:{0:00}", seconds, minutes);
             }
         }
     }
@@ -700,7 +699,7 @@ public class MainMenuScript : MonoBehaviour
     {
         // imageIndex must be a valid index into TopTextSprite; the tweens restart so the title
         // animates on every panel change.
-        topTextImage.GetComponent<Image>().sprite = TopTextSprite[imageIndex];
+        topTextImage.sprite = TopTextSprite[imageIndex];
         topTextImage.GetComponent<DG.Tweening.DOTweenAnimation>().DORestart();
         bgTextImg.GetComponent<DG.Tweening.DOTweenAnimation>().DORestart();
     }

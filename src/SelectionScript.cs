@@ -47,7 +47,7 @@ public class SelectionScript : MonoBehaviour
     /// <summary>
     /// Scratch value shared by both lock checks. 1 means the current flyer or hoop is owned.
     /// </summary>
-    int tempPlayerPref;
+    int ownedFlag;
     public static bool birdcoinplus;
     public static bool ringcoinplus;
     public static bool coroutinbool;
@@ -193,26 +193,26 @@ public class SelectionScript : MonoBehaviour
             // start order, so the owned state ends up showing.
             case 0:
                 StartCoroutine(buyContinueBird(false));
-                tempPlayerPref = 1;
+                ownedFlag = 1;
                 break;
 
             case 1:
-                tempPlayerPref = PlayerPrefs.GetInt("birds1", 0);
+                ownedFlag = PlayerPrefs.GetInt("birds1", 0);
                 locktext.text = "300";
                 break;
 
             case 2:
-                tempPlayerPref = PlayerPrefs.GetInt("birds2", 0);
+                ownedFlag = PlayerPrefs.GetInt("birds2", 0);
                 locktext.text = "500";
                 break;
 
             case 3:
-                tempPlayerPref = PlayerPrefs.GetInt("birds3", 0);
+                ownedFlag = PlayerPrefs.GetInt("birds3", 0);
                 locktext.text = "1000";
                 break;
         }
-        // An index outside 0 to 3 keeps the previous tempPlayerPref value.
-        if (tempPlayerPref == 1)
+        // An index outside 0 to 3 keeps the previous ownedFlag value.
+        if (ownedFlag == 1)
         {
             StartCoroutine(buyContinueBird(true));
         }
@@ -549,41 +549,41 @@ public class SelectionScript : MonoBehaviour
             // The first hoop is always owned. This starts the same pair of coroutines as in the
             // flyer check.
             case 0:
-                tempPlayerPref = 1;
+                ownedFlag = 1;
                 StartCoroutine(buyContinueRing(false));
                 break;
 
             case 1:
-                tempPlayerPref = PlayerPrefs.GetInt("rings1", 0);
+                ownedFlag = PlayerPrefs.GetInt("rings1", 0);
                 locktext1.text = "150";
                 break;
 
             case 2:
-                tempPlayerPref = PlayerPrefs.GetInt("rings2", 0);
+                ownedFlag = PlayerPrefs.GetInt("rings2", 0);
                 locktext1.text = "200";
                 break;
 
             case 3:
-                tempPlayerPref = PlayerPrefs.GetInt("rings3", 0);
+                ownedFlag = PlayerPrefs.GetInt("rings3", 0);
                 locktext1.text = "300";
                 break;
 
             case 4:
-                tempPlayerPref = PlayerPrefs.GetInt("rings4", 0);
+                ownedFlag = PlayerPrefs.GetInt("rings4", 0);
                 locktext1.text = "500";
                 break;
 
             case 5:
-                tempPlayerPref = PlayerPrefs.GetInt("rings5", 0);
+                ownedFlag = PlayerPrefs.GetInt("rings5", 0);
                 locktext1.text = "700";
                 break;
 
             case 6:
-                tempPlayerPref = PlayerPrefs.GetInt("rings6", 0);
+                ownedFlag = PlayerPrefs.GetInt("rings6", 0);
                 locktext1.text = "1000";
                 break;
         }
-        if (tempPlayerPref == 1)
+        if (ownedFlag == 1)
         {
             StartCoroutine(buyContinueRing(true));
         }

@@ -27,7 +27,7 @@ public class Serialize : MonoBehaviour {
     }
     public void savedata()
     {
-        SerializationData data = serializtionwork();
+        SerializationData data = collectSaveData();
         // Overwrites the whole file on every save.
         File.WriteAllText (Application.persistentDataPath + "/SavedFile.save", JsonUtility.ToJson (data));
     }
@@ -58,7 +58,7 @@ public class Serialize : MonoBehaviour {
             Debug.Log("ERROR.... file serialization doesnot exit ... script name ropetouch");
         }
     }
-    SerializationData serializtionwork()
+    SerializationData collectSaveData()
     {
         SerializationData sd = new SerializationData ();
         sd.health = ropetouch.health;

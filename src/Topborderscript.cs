@@ -18,13 +18,13 @@ public class Topborderscript : MonoBehaviour {
 	{
 		yield return new WaitForSecondsRealtime (0.5f);
 		// fillAmount 0 hides the eye image completely; 1 shows all of it.
-		openeye.GetComponent<Image> ().fillAmount = 0;
+		openeye.fillAmount = 0;
 		mouthopen.SetActive (true);
 		mouthclose.SetActive (false);
 		yield return new WaitForSecondsRealtime (0.5f);
 		mouthopen.SetActive (false);
 		mouthclose.SetActive (true);
-		openeye.GetComponent<Image> ().fillAmount = 1;
+		openeye.fillAmount = 1;
 		StartCoroutine (parroteyemovement ());
 	}
 

@@ -40,9 +40,8 @@ public class dailyRewardEndless : MonoBehaviour
     public void dailyRewardd()
     {
 		currentDiamond = PlayerPrefs.GetInt("Totalcoins");
-		string newstrin = PlayerPrefs.GetString("PlayDate");
 		// The date goes to text and back in the current culture's format.
-		DateTime oldDate = Convert.ToDateTime(newstrin);
+		DateTime oldDate = Convert.ToDateTime(PlayerPrefs.GetString("PlayDate"));
 		DateTime newDate = DateTime.Now;
 		string newStringDate = Convert.ToString(DateTime.Now);
 		// Saved before the check, so the next call measures from this visit.
